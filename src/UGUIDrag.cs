@@ -12,7 +12,7 @@ public class UGUIDrag : MonoBehaviour, IDragHandler, IPointerClickHandler
     public void OnDrag(PointerEventData eventData)
     {
         RectTransform rect = GetComponent<RectTransform>();
-        rect.anchoredPosition += eventData.delta;
+        rect.position += (Vector3)eventData.delta;
         if (Event_Draging != null)
         {
             Event_Draging(rect, eventData.position);

@@ -44,6 +44,7 @@ namespace UnityEngine
                 }
             }
             catch (HostException e) { Out.WriteLine(e.Message); }
+            catch (Exception e) { Debug.LogException(e); }
             Engine.RunFrame();
         }
 

@@ -21,6 +21,15 @@ public abstract class Scene : IDisposable
         Host.Out = Output;
     }
 
+    /// <summary>Starts the program as a user does, on a fresh scene, and feeds it the commands.</summary>
+    protected void Start(params string[] lines)
+    {
+        Engine.Reset();
+        EditMapLis.MapConfig = EditMapLis.MapBrief = string.Empty;
+        Console.SetIn(new StringReader(string.Join("\n", lines)));
+        Program.Main();
+    }
+
     /// <summary>Runs typed host commands, one a line.</summary>
     protected void Do(params string[] lines)
     {

@@ -98,6 +98,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         /// <summary>The first active object of that name in the scene, or null.</summary>
@@ -172,11 +173,29 @@ namespace UnityEngine
     {
         internal bool awoken, live, started;
 
+        /// <summary>
+        /// The project's behaviours are copied as Unity serializes them: a fresh instance given the
+        /// public fields (lists copied); private state starts anew.
+        /// </summary>
         internal override Component CloneFor(GameObject owner)
         {
-            var c = (MonoBehaviour)base.CloneFor(owner);
-            c.awoken = c.live = c.started = false;
-            c.invokes = new List<(string, float)>();
+            if (GetType().Assembly == typeof(MonoBehaviour).Assembly)
+            {
+                var m = (MonoBehaviour)base.CloneFor(owner);
+                m.awoken = m.live = m.started = false;
+                m.invokes = new List<(string, float)>();
+                return m;
+            }
+            var c = (MonoBehaviour)Activator.CreateInstance(GetType(), true);
+            c.gameObject = owner;
+            c.enabled = enabled;
+            for (Type t = GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    object v = f.GetValue(this);
+                    if (v is System.Collections.IList list && f.FieldType.IsGenericType) v = Activator.CreateInstance(f.FieldType, list);
+                    f.SetValue(c, v);
+                }
             return c;
         }
 
@@ -400,7 +419,7 @@ namespace UnityEngine
     {
         public static void Log(object message) => Host.Out.WriteLine(message);
         public static void LogError(object message) => Host.Out.WriteLine("Error: " + message);
-        public static void LogException(Exception e) => Host.Out.WriteLine("Exception: " + e);
+        public static void LogException(Exception e) => Host.Out.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message);
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
 }
