@@ -72,7 +72,7 @@ public class EditMapEditor : EffectWidget
         foreach (string name in msPieceTypes.Keys)
         {
             string pieceName = name;
-            WJUtils.FindComponent<Button>(gameObject, name.Replace("Edit_", "Add_")).onClick.AddListener(() => SelectPiece(AddPiece(pieceName)));
+            WJUtils.FindComponent<Button>(gameObject, name.Replace("Edit_", "Add_")).onClick.AddListener(() => OnClickAdd(pieceName));
         }
     }
 
@@ -104,6 +104,19 @@ public class EditMapEditor : EffectWidget
             }
         }
         SelectPiece(null);
+    }
+
+    /// <summary>
+    /// A new piece is selected alone; a new portal takes the portal texture.
+    /// </summary>
+    private void OnClickAdd(string name)
+    {
+        dynamic piece = AddPiece(name);
+        if (name == "Edit_Portal")
+        {
+            piece.ChangeTexture("portal");
+        }
+        SelectPiece(piece);
     }
 
     private dynamic AddPiece(string name)
