@@ -69,6 +69,7 @@ public class EditMapEditor : EffectWidget
         uEditParent = WJUtils.FindComponent<RectTransform>(gameObject, "EditParent");
         WJUtils.FindComponent<Button>(gameObject, "Btn_Save").onClick.AddListener(OnClickSave);
         WJUtils.FindComponent<Button>(gameObject, "Btn_Close").onClick.AddListener(OnClickClose);
+        WJUtils.FindComponent<Button>(gameObject, "Btn_Preview").onClick.AddListener(OnClickPreview);
         foreach (string name in msPieceTypes.Keys)
         {
             string pieceName = name;
@@ -155,9 +156,9 @@ public class EditMapEditor : EffectWidget
     }
 
     /// <summary>
-    /// Writes {"root":[...]} from every piece's ToJson, then the kept nodes.
+    /// {"root":[...]} from every piece's ToJson, then the kept nodes.
     /// </summary>
-    private void OnClickSave()
+    private string ToJson()
     {
         List<string> nodes = new List<string>();
         foreach (dynamic piece in mLis_Piece)
@@ -165,8 +166,44 @@ public class EditMapEditor : EffectWidget
             nodes.Add("{" + piece.ToJson() + "}");
         }
         nodes.AddRange(mLis_KeepNode);
-        File.WriteAllText(LevelFile, "{\"root\":[" + string.Join(",", nodes) + "]}");
+        return "{\"root\":[" + string.Join(",", nodes) + "]}";
+    }
+
+    /// <summary>
+    /// Writes the level, then its thumbnail from a preview built for saving.
+    /// </summary>
+    private void OnClickSave()
+    {
+        string json = ToJson();
+        File.WriteAllText(LevelFile, json);
+        sSavePreview = PanelManager.Create<EditPreview>("UI/Prefab/Edit/EditPreview", gameObject, panel =>
+        {
+            panel.json = json;
+            panel.IsSave = true;
+        });
+        // The preview builds its pieces when it starts, so the picture is taken after that.
+        Invoke("SaveBrief", 0);
         Debug.Log("Saved " + LevelFile);
+    }
+
+    private EditPreview sSavePreview;
+
+    private void SaveBrief()
+    {
+        Texture2D texture = new Texture2D(270, 480);
+        texture.ReadPixels(new Rect(0, 0, 270, 480), 0, 0);
+        texture.Apply();
+        File.WriteAllBytes(MapBrief + "level_" + mMapTemplate.key + ".png", texture.EncodeToPNG());
+        sSavePreview.DirectDestroy();
+    }
+
+    private void OnClickPreview()
+    {
+        EditPreview preview = PanelManager.Create<EditPreview>("UI/Prefab/Edit/EditPreview", gameObject, panel =>
+        {
+            panel.json = ToJson();
+        });
+        preview.EventEndPreviwe = preview.DirectDestroy;
     }
 
     private void OnClickClose()

@@ -409,6 +409,15 @@ public class EditPreview : EffectWidget {
 						PanelManager.Create<ObjectImage>("UI/Prefab/Object/Object_Image", uEditParent.gameObject, panel 
 							=> { panel.Json_LineData = node; });
 						break;
+                    case "Edit_Ball":
+                        sObjectBall = PanelManager.Create<ObjectBall>("UI/Prefab/Object/Object_Ball", uEditParent.gameObject, panel
+                          =>
+                        {
+                            // The ball gets its body only when drawing ends.
+                            mLis_RigidbodyCallback.Add(panel.OpenRigidbody);
+                            panel.Json_LineData = node;
+                        });
+                        break;
                     case "Edit_Spine":
                         // The created spine is kept in sObjectSpine and placed under its own
                         // container rather than the main one.

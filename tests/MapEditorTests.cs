@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class MapEditorTests : Scene
@@ -12,8 +13,12 @@ public class MapEditorTests : Scene
         Start("type InputPath " + Dir, "click Content/0", "click Add_Pig",
             "drag Edit_Pig(Clone)/Editor_Fixation/Move 0 0 120 40",
             "type Edit_Pig(Clone)/Input_Angle_01 30",
-            "click Edit_Pig(Clone)/Mirroring", "click Btn_Save", "click Btn_Close", "click Content/0");
+            "click Edit_Pig(Clone)/Mirroring", "click Btn_Save", "click Btn_Close");
         Assert.Equal("{\"root\":[{\"name\":\"Edit_Pig\",\"pos\":\"-120|40\",\"rotate\":\"30\"}]}", File.ReadAllText(LevelFile));
+        Assert.Null(GameObject.Find("EditPreview(Clone)"));
+        Assert.Equal(270, Host.Find("Content/0/sp_icon").GetComponent<RawImage>().texture.width);
+
+        Do("click Content/0");
         var icon = (RectTransform)Host.Find("Edit_Pig(Clone)/ObjIcon").transform;
         Assert.Equal(new Vector2(-120, 40), icon.anchoredPosition);
         Assert.Equal(30, icon.localEulerAngles.z, 3);
@@ -46,5 +51,18 @@ public class MapEditorTests : Scene
         File.WriteAllText(LevelFile, "{\"root\":[{\"name\":\"Edit_Ball\",\"linepos\":\"0|300\"},{\"name\":\"Edit_MountPoint\",\"pos\":\"10|20\"}]}");
         Start("type InputPath " + Dir, "click Content/0", "click Btn_Save");
         Assert.Equal("{\"root\":[{\"name\":\"Edit_MountPoint\",\"pos\":\"10|20\"},{\"name\":\"Edit_Ball\",\"linepos\":\"0|300\"}]}", File.ReadAllText(LevelFile));
+    }
+
+    [Fact]
+    public void PreviewShowsTheEditedLevelAndEnds()
+    {
+        Start("type InputPath " + Dir, "click Content/0", "click Add_Pig",
+            "drag Edit_Pig(Clone)/Editor_Fixation/Move 0 0 -80 100", "click Btn_Preview");
+        Assert.Equal(new Vector2(-80, 100), ((RectTransform)Host.Find("EditPreview(Clone)/Object_Pig(Clone)/ObjIcon").transform).anchoredPosition);
+        Assert.False(File.Exists(LevelFile));
+
+        Do("click Btn_EndPreview");
+        Assert.Null(GameObject.Find("EditPreview(Clone)"));
+        Assert.NotNull(GameObject.Find("Edit_Pig(Clone)"));
     }
 }
