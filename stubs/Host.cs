@@ -31,7 +31,7 @@ namespace UnityEngine
                 switch (a[0])
                 {
                     case "click": Click(Find(a[1])); break;
-                    case "type": Type(Find(a[1]), a.Count > 2 ? a[2] : string.Empty); break;
+                    case "type": Type(Find(a[1]), string.Join(" ", a.Skip(2))); break;
                     case "slide": Visible(Find(a[1])).GetComponent<Slider>().value = float.Parse(a[2]); break;
                     case "drag": Drag(Find(a[1]), a.Skip(2).Select(float.Parse).ToList()); break;
                     case "trigger": Contact("OnTrigger" + char.ToUpper(a[1][0]) + a[1].Substring(1) + "2D", Find(a[2]), Find(a[3]), false); break;
@@ -106,7 +106,7 @@ namespace UnityEngine
         static void Click(GameObject go)
         {
             Visible(go);
-            var e = new PointerEventData { position = go.transform.position, pressPosition = go.transform.position, pointerPress = go };
+            var e = new PointerEventData { position = go.transform.position };
             foreach (var h in Handlers<IPointerClickHandler>(go)) h.OnPointerClick(e);
         }
 
@@ -121,7 +121,7 @@ namespace UnityEngine
         static void Drag(GameObject go, List<float> xy)
         {
             Visible(go);
-            var e = new PointerEventData { position = new Vector2(xy[0], xy[1]), pressPosition = new Vector2(xy[0], xy[1]), pointerPress = go };
+            var e = new PointerEventData { position = new Vector2(xy[0], xy[1]) };
             foreach (var h in Handlers<IPointerDownHandler>(go)) h.OnPointerDown(e);
             foreach (var h in Handlers<IBeginDragHandler>(go)) h.OnBeginDrag(e);
             for (int i = 2; i + 1 < xy.Count; i += 2)
@@ -141,10 +141,10 @@ namespace UnityEngine
         {
             var ca = a.GetComponent<Collider2D>() ?? throw new HostException("no collider: " + a.name);
             var cb = b.GetComponent<Collider2D>() ?? throw new HostException("no collider: " + b.name);
-            foreach (var (self, other, mine) in new[] { (a, cb, ca), (b, ca, cb) })
+            foreach (var (self, other) in new[] { (a, cb), (b, ca) })
                 foreach (var mb in self.components.OfType<MonoBehaviour>().ToList())
                     if (mb.isActiveAndEnabled)
-                        mb.Send(message, collision ? new Collision2D { collider = other, otherCollider = mine } : (object)other);
+                        mb.Send(message, collision ? new Collision2D { collider = other } : (object)other);
         }
 
         public static void Show(Transform root)

@@ -28,7 +28,7 @@ public class LineToolTests : Scene
 
         var loop = LineTool.TrajectoryCreateCollider(line, parent, 6, 2f, true).Cast<CapsuleCollider2D>().ToList();
         Assert.Equal(3, loop.Count);
-        Assert.Equal(Mathf.Sqrt(200) + 4, loop[2].size.x, 3);
+        Assert.Equal((float)System.Math.Sqrt(200) + 4, loop[2].size.x, 3);
         Assert.Equal(225, loop[2].transform.localEulerAngles.z, 3);
         Assert.Equal(2f, loop[2].density);
         Assert.Empty(LineTool.TrajectoryCreateCollider(Line(0, 0), parent, 6));

@@ -27,7 +27,7 @@ public class TextsTests : Scene
         Assert.Equal("Location error", Common.GetString("@1079"));
 
         var root = new GameObject("root");
-        new GameObject("lb_title").AddComponent<Text>().transform.SetParent(root.transform);
+        new GameObject("lb_title").AddComponent<Text>().transform.parent = root.transform;
         Common.SetString(root, "lb_title", "@1009", "1-10");
         Assert.Equal("LEVEL 1-10", WJUtils.FindComponent<Text>(root, "lb_title").text);
     }

@@ -99,7 +99,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         /// <summary>The first active object of that name in the scene, or null.</summary>
         public static GameObject Find(string name)
@@ -245,7 +244,6 @@ namespace UnityEngine
             get => mParent == null ? mRotation : mParent.rotation * mRotation;
             set => localRotation = mParent == null ? value : mParent.rotation.Inverse() * value;
         }
-        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 lossyScale => mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale);
         public Vector3 position
         {
@@ -254,7 +252,6 @@ namespace UnityEngine
         }
         public Vector3 up => rotation * Vector3.up;
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -263,7 +260,6 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
         }
 
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 pos = position, scale = lossyScale;
@@ -282,7 +278,6 @@ namespace UnityEngine
         }
 
         public void SetAsFirstSibling() { if (mParent == null) return; mParent.children.Remove(this); mParent.children.Insert(0, this); }
-        public void SetAsLastSibling() { if (mParent == null) return; mParent.children.Remove(this); mParent.children.Add(this); }
 
         /// <summary>A direct child by name, or a path of names separated by '/'.</summary>
         public Transform Find(string n)

@@ -79,23 +79,20 @@ namespace UnityEngine
     {
         public Texture2D texture;
         public Rect textureRect;
-        public Rect rect => textureRect;
     }
 
     public class LineRenderer : Behaviour
     {
         List<Vector3> points = new List<Vector3>();
         public float startWidth = 1, endWidth = 1;
-        public bool loop, useWorldSpace;
+        public bool loop;
         public Material material;
-        public Color startColor = Color.white, endColor = Color.white;
         /// <summary>Points kept when the count grows; new ones start at zero.</summary>
         public int positionCount
         {
             get => points.Count;
             set { while (points.Count < value) points.Add(Vector3.zero); if (points.Count > value) points.RemoveRange(value, points.Count - value); }
         }
-        public Vector3[] positions { set => points = new List<Vector3>(value); }
         public void SetPosition(int index, Vector3 p) => points[index] = p;
         public Vector3 GetPosition(int index) => points[index];
         public int GetPositions(Vector3[] into) { int n = Math.Min(into.Length, points.Count); points.CopyTo(0, into, 0, n); return n; }
@@ -109,38 +106,28 @@ namespace UnityEngine
         public void Play(string stateName) { currentState = stateName; }
     }
 
-    public class ParticleSystem : Component
-    {
-        public bool isPlaying;
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
-    }
+    public class ParticleSystem : Component { }
 
     public class AudioClip : Object { }
 
     /// <summary>The audio device: playing prints what is played.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1;
         public void PlayOneShot(AudioClip c) => Host.Out.WriteLine("play " + (c == null ? "(none)" : c.name));
-        public void Play() => PlayOneShot(clip);
     }
 
     public enum CapsuleDirection2D { Vertical, Horizontal }
     public enum CollisionDetectionMode2D { Discrete, Continuous }
-    public enum ForceMode2D { Force, Impulse }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
         public float density = 1;
         public Vector2 offset;
-        public Rigidbody2D attachedRigidbody { get { for (var t = transform; t != null; t = t.parent) { var b = t.GetComponent<Rigidbody2D>(); if (b != null) return b; } return null; } }
     }
     public class BoxCollider2D : Collider2D { public Vector2 size; }
     public class CapsuleCollider2D : Collider2D { public Vector2 size; public CapsuleDirection2D direction; }
-    public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
+    public class CircleCollider2D : Collider2D { }
     public class PolygonCollider2D : Collider2D
     {
         public Vector2[] points = new Vector2[0];
@@ -150,19 +137,16 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float gravityScale = 1, mass = 1, angularVelocity;
-        public bool simulated = true, freezeRotation;
+        public float gravityScale = 1, mass = 1;
+        public bool simulated = true;
         public CollisionDetectionMode2D collisionDetectionMode;
-        /// <summary>A force changes velocity by force / mass over one fixed step; an impulse by impulse / mass.</summary>
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
-            velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);
+        /// <summary>A force changes velocity by force / mass over one fixed step.</summary>
+        public void AddForce(Vector2 force) => velocity += force / mass * Time.fixedDeltaTime;
     }
 
     public class Collision2D
     {
-        public Collider2D collider, otherCollider;
+        public Collider2D collider;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
     }
 }
