@@ -40,11 +40,7 @@ namespace UnityEngine
             GameObject src = original is GameObject g ? g : ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject copy = Engine.CloneTree(src, map);
-            foreach (var t in copy.transform.SelfAndBelow())
-            {
-                t.gameObject.isAsset = false;
-                foreach (var c in t.gameObject.components.Skip(1)) c.Remap(map);
-            }
+            foreach (var t in copy.transform.SelfAndBelow()) t.gameObject.isAsset = false;
             copy.name = src.name + "(Clone)";
             copy.transform.SetParent(parent, false);
             Engine.Refresh(copy);
@@ -342,7 +338,16 @@ namespace UnityEngine
             mb.Send(live ? "OnEnable" : "OnDisable");
         }
 
+        /// <summary>Copies the tree as an asset, its fields pointing into the copy; map takes each original to its copy.</summary>
         internal static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
+        {
+            GameObject copy = CloneNode(src, map);
+            foreach (var t in copy.transform.SelfAndBelow())
+                foreach (var c in t.gameObject.components.Skip(1)) c.Remap(map);
+            return copy;
+        }
+
+        static GameObject CloneNode(GameObject src, Dictionary<Object, Object> map)
         {
             var copy = new GameObject(src.name, true) { tag = src.tag };
             copy.SetActiveSilently(src.activeSelf);
@@ -361,7 +366,7 @@ namespace UnityEngine
             }
             foreach (var ch in st.children)
             {
-                var cg = CloneTree(ch.gameObject, map);
+                var cg = CloneNode(ch.gameObject, map);
                 cg.transform.mParent = t;
                 t.children.Add(cg.transform);
             }

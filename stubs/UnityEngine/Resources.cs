@@ -59,10 +59,7 @@ namespace UnityEngine
             if (e.TryGetProperty("prefab", out var nested))
             {
                 var inner = Resources.Load<GameObject>(nested.GetString()) ?? throw new FileNotFoundException("prefab " + nested.GetString());
-                var map = new Dictionary<Object, Object>();
-                go = Engine.CloneTree(inner, map);
-                foreach (var t in go.transform.SelfAndBelow())
-                    foreach (var c in t.gameObject.components.Skip(1)) c.Remap(map);
+                go = Engine.CloneTree(inner, new Dictionary<Object, Object>());
             }
             else go = new GameObject("", true);
             go.name = e.TryGetProperty("name", out var n) ? n.GetString() : go.name;
