@@ -1,11 +1,6 @@
 /// <summary>
 /// 图片: placed by "pos", "size" and "rotate".
 /// </summary>
-public class ObjectImage : ObjectPiece
+public class ObjectImage : ObjectSizedPiece
 {
-    protected override void SuperOnStart()
-    {
-        base.SuperOnStart();
-        ObjIcon.sizeDelta = JsonVector("size");
-    }
 }

@@ -1,11 +1,6 @@
 /// <summary>
 /// 橡皮: placed by "pos", "size" and "rotate".
 /// </summary>
-public class ObjectRubber : ObjectPiece
+public class ObjectRubber : ObjectSizedPiece
 {
-    protected override void SuperOnStart()
-    {
-        base.SuperOnStart();
-        ObjIcon.sizeDelta = JsonVector("size");
-    }
 }
