@@ -159,8 +159,8 @@ public class EditTipsArc : MonoBehaviour
 
     /// <summary>
     /// Expects "texture", "linepos", "size" and "rotate"; the pair values are "x|y" strings read
-    /// with float.Parse. ClickNewTexture runs after the size is applied and calls SetNativeSize, so
-    /// sizeDelta ends up at the sprite's native size.
+    /// with float.Parse. ClickNewTexture runs before the size is applied, so the stored size
+    /// replaces the sprite's native size.
     /// </summary>
     public void LoadJson(JsonData Json_LineData)
     {
@@ -170,12 +170,12 @@ public class EditTipsArc : MonoBehaviour
         float rotate = float.Parse(Json_LineData["rotate"].ToString());
 
         TextureName = linetype;
+        ClickNewTexture(linetype);
         ObjIcon.rectTransform.localEulerAngles = new Vector3(0, 0, rotate);
         ObjIcon.rectTransform.sizeDelta = new Vector2(float.Parse(linesize[0]), float.Parse(linesize[1]));
         ObjIcon.rectTransform.anchoredPosition = new Vector2(float.Parse(linepos[0]), float.Parse(linepos[1]));
 
         Editor_Fixation.SetSizeStart(ObjIcon.rectTransform.anchoredPosition, ObjIcon.rectTransform.sizeDelta, ObjIcon.rectTransform.localEulerAngles.z);
-        ClickNewTexture(linetype);
         sEditorLis.ChangeInput01(rotate);
     }
 

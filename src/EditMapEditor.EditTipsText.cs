@@ -94,7 +94,8 @@ public class EditTipsText : MonoBehaviour
     void OnClickCentered()
     {
 
-        // Needs a loaded text. Centres x only; y is kept and both masks follow.
+        // Does nothing until a text loads. Centres x only; y is kept and both masks follow.
+        if (txt == null) return;
         txt.rectTransform.anchoredPosition = new Vector2(0, txt.rectTransform.anchoredPosition.y);
         dragmask.anchoredPosition = txt.rectTransform.anchoredPosition;
 
@@ -103,6 +104,7 @@ public class EditTipsText : MonoBehaviour
 
     void OnClickMirroring()
     {
+        if (txt == null) return;
         txt.rectTransform.anchoredPosition = new Vector2(txt.rectTransform.anchoredPosition.x * -1, txt.rectTransform.anchoredPosition.y);
         dragmask.anchoredPosition = txt.rectTransform.anchoredPosition;
 
@@ -264,13 +266,13 @@ public class EditTipsText : MonoBehaviour
     /// </summary>
     public string ToJson()
     {
-    // Needs a loaded text. The position is read from it as "x|y", so (-85, 210) gives "-85|210".
-    // The fields are returned without enclosing braces.
+    // The position is read from dragmask, which the text follows, as "x|y", so (-85, 210) gives
+    // "-85|210". The fields are returned without enclosing braces.
     string Json_Item = "\"name\":\"Edit_TipsText\",";
 
         string Json_Bond = Json_Item;
 
-        Json_Bond = Json_Bond + "\"pos\":\"" + txt.rectTransform.anchoredPosition.x + "|" + txt.rectTransform.anchoredPosition.y + "\",";
+        Json_Bond = Json_Bond + "\"pos\":\"" + dragmask.anchoredPosition.x + "|" + dragmask.anchoredPosition.y + "\",";
 
         Json_Bond = Json_Bond + "\"prefab_name\":\"" + ScenePrefabName + "\"";
         return Json_Bond;

@@ -38,6 +38,10 @@ public class EditMapLis : MonoBehaviour
     private Dictionary<int, MapGarde> mDic_MapGarde = new Dictionary<int, MapGarde>();
     private List<MapTemplate> lis_MapTemplate = MapTemplate.Lis();
     private List<Texture2D> mLis_Texture = new List<Texture2D>();
+    /// <summary>
+    /// The thumbnails made from the folder's bytes, destroyed at the next reload.
+    /// </summary>
+    private List<Texture2D> mLis_BriefTexture = new List<Texture2D>();
 
     private RectTransform mContent;
     private RectTransform mGardeModel;
@@ -127,16 +131,24 @@ public class EditMapLis : MonoBehaviour
     {
         // Builds one texture per template in the same order, which UpdateItemInfo depends on. It
         // reads image bytes from the MapBrief folder first and falls back to Resources with the
-        // same path when no bytes come back.
+        // same path when no bytes come back. Only textures made here are destroyed; Resources
+        // assets stay.
+        foreach (Texture2D old in mLis_BriefTexture)
+        {
+            Destroy(old);
+        }
+        mLis_BriefTexture.Clear();
         mLis_Texture.Clear();
 
         for (int i = 0; i < lis_MapTemplate.Count; i++)
         {
-            Texture2D texture = new Texture2D(256, 256);
+            Texture2D texture;
             byte[] tempBytes = ResourceManager.LoadImageByte(MapBrief, "level_" + lis_MapTemplate[i].key);
             if (tempBytes != null)
             {
+                texture = new Texture2D(256, 256);
                 texture.LoadImage(tempBytes);
+                mLis_BriefTexture.Add(texture);
             }
             else
             {

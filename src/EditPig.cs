@@ -79,13 +79,15 @@ class EditPig:MonoBehaviour
     }
 
     /// <summary>
-    /// Values come from the handles, so they are applied without calling SetSizeStart again.
+    /// Values come from the handles, so they are applied without calling SetSizeStart again; the
+    /// angle field shows the new angle.
     /// </summary>
     private void OnChangeSize(Vector2 p1, Vector2 p2, float p3)
     {
         ObjIcon.anchoredPosition = p1;
         ObjIcon.sizeDelta = p2;
         ObjIcon.localEulerAngles = new Vector3(0, 0, p3);
+        sEditorLis.ChangeInput01(p3);
     }
 
     private void OnClickSelect()

@@ -207,9 +207,10 @@ public class EditPrefab : MonoBehaviour
         // Returns members only, without surrounding braces.
         string Str_Json = "\"name\":\"Edit_Prefab\",";
         Str_Json += "\"prefab_name\":\"" + ScenePrefabName + "\",";
-        // Needs a loaded decoration; its position and rotation are saved, not the icon's.
-        Str_Json += "\"pos\":\"" + ScenePrefab.transform.localPosition.x + "|" + ScenePrefab.transform.localPosition.y + "\",";
-        Str_Json += "\"rot\":\"" + ScenePrefab.transform.localEulerAngles.z + "\"";
+        // The icon's position and rotation are saved, as LoadJson reads them; a loaded decoration
+        // always shares them.
+        Str_Json += "\"pos\":\"" + Icon_image.rectTransform.anchoredPosition.x + "|" + Icon_image.rectTransform.anchoredPosition.y + "\",";
+        Str_Json += "\"rot\":\"" + Icon_image.rectTransform.localEulerAngles.z + "\"";
         return Str_Json;
     }
 }

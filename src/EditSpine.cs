@@ -139,14 +139,16 @@ public class EditSpine : MonoBehaviour
     private void OnClickCentered()
     {
         Drag_Spine.anchoredPosition = new Vector2(0, Drag_Spine.anchoredPosition.y);
-        Level_Spine.transform.localPosition = Drag_Spine.anchoredPosition;
+        if (Level_Spine != null)
+            Level_Spine.transform.localPosition = Drag_Spine.anchoredPosition;
     }
     private void OnClickMirroring()
     {
-        // The handle is mirrored across the vertical axis, e.g. (120, 40) becomes (-120, 40). The
-        // character needs to be loaded first.
+        // The handle is mirrored across the vertical axis, e.g. (120, 40) becomes (-120, 40), and a
+        // loaded character follows it.
         Drag_Spine.anchoredPosition = new Vector2(Drag_Spine.anchoredPosition.x * -1, Drag_Spine.anchoredPosition.y);
-        Level_Spine.transform.localPosition = Drag_Spine.anchoredPosition;
+        if (Level_Spine != null)
+            Level_Spine.transform.localPosition = Drag_Spine.anchoredPosition;
     }
     private void TargetDragSize(Vector2 p1, Vector2 p2 , float p3)
     {
@@ -156,12 +158,12 @@ public class EditSpine : MonoBehaviour
     private void DragSpine(RectTransform p1, Vector2 p2)
     {
         // When unselected, the handle snaps back to the character, so a drag has no lasting
-        // effect.
+        // effect. With no character loaded, the handle alone moves.
         if (Level_Spine != null && isSelect)
         {
             Level_Spine.transform.localPosition = p1.anchoredPosition;
         }
-        else
+        else if (Level_Spine != null)
         {
             Drag_Spine.anchoredPosition = Level_Spine.transform.localPosition;
         }
@@ -196,6 +198,7 @@ public class EditSpine : MonoBehaviour
         }
         catch (Exception)
         {
+            Level_Spine = null;
             Debug.LogError("没有这个动画");
         }
     }
@@ -214,12 +217,13 @@ public class EditSpine : MonoBehaviour
         string[] LineData = Json_LineData["linepos"].ToString().Split('|');
         string path = Json_LineData["path"].ToString();
         Debug.Log(path);
-        // The character must exist before the saved position is applied to it below.
+        // A character that loads takes the saved position below; with none, the handle keeps it.
         OnChangeSpineName(path);
 
         // "linepos" holds "x|y".
         Drag_Spine.anchoredPosition = new Vector2(float.Parse(LineData[0]), float.Parse(LineData[1]));
-        Level_Spine.transform.localPosition = new Vector3(float.Parse(LineData[0]), float.Parse(LineData[1]), 0);
+        if (Level_Spine != null)
+            Level_Spine.transform.localPosition = new Vector3(float.Parse(LineData[0]), float.Parse(LineData[1]), 0);
         string[] target = Json_LineData["target_pos"].ToString().Split('|');
         float targetRot = float.Parse(Json_LineData["target_rot"].ToString());
         Sp_target.anchoredPosition = new Vector2(float.Parse(target[0]), float.Parse(target[1]));
@@ -240,7 +244,7 @@ public class EditSpine : MonoBehaviour
         Model += "\"path\":\""+ SpinePath + "\",";
         Model += "\"target_pos\":\"" + Sp_target.anchoredPosition.x + "|" + Sp_target.anchoredPosition.y + "\",";
         Model += "\"target_rot\":\"" +  Sp_target.localEulerAngles.z + "\",";
-        Model += "\"linepos\":\""+ Level_Spine.transform.localPosition.x + "|" + Level_Spine.transform.localPosition.y + "\"";
+        Model += "\"linepos\":\""+ Drag_Spine.anchoredPosition.x + "|" + Drag_Spine.anchoredPosition.y + "\"";
 
         return Model;
     }

@@ -33,6 +33,11 @@ public class LevelListTests : Scene
         Assert.Equal(64, Host.Find("Content/1/sp_icon").GetComponent<RawImage>().texture.width);
         Assert.Null(Host.Find("Content/0/sp_icon").GetComponent<RawImage>().texture);
         Assert.True(Host.Find("Content/1").transform.localPosition.y < Host.Find("Content/0").transform.localPosition.y);
+
+        Texture old = Host.Find("Content/1/sp_icon").GetComponent<RawImage>().texture;
+        Do("type InputPath " + Dir);
+        Assert.False(old);
+        Assert.True(Host.Find("Content/1/sp_icon").GetComponent<RawImage>().texture);
     }
 
     [Fact]

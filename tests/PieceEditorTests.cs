@@ -68,7 +68,7 @@ public class PieceEditorTests : Scene
     }
 
     [Fact]
-    public void TipsArcLoadsBackAtItsTexturesNativeSize()
+    public void TipsArcLoadsBackAtItsSavedSize()
     {
         const string P = "Edit_TipsArc(Clone)";
         Open("click Add_TipsArc", "drag " + P + "/Editor_Fixation/Size 200 100 300 150",
@@ -77,8 +77,8 @@ public class PieceEditorTests : Scene
         Assert.Equal("{\"root\":[{\"name\":\"Edit_TipsArc\",\"texture\":\"curvebig\",\"linepos\":\"100|50\",\"size\":\"600|300\",\"rotate\":\"20\"}]}", SaveAndReopen());
         Image icon = Host.Find(P + "/ObjIcon").GetComponent<Image>();
         Assert.Equal("curvebig", icon.sprite.name);
-        Assert.Equal(new Vector2(400, 200), icon.rectTransform.sizeDelta);
-        Assert.Equal(new Vector2(400, 200), Rect(P + "/Editor_Fixation").sizeDelta);
+        Assert.Equal(new Vector2(600, 300), icon.rectTransform.sizeDelta);
+        Assert.Equal(new Vector2(600, 300), Rect(P + "/Editor_Fixation").sizeDelta);
         Place(P + "/ObjIcon", 100, 50, 20);
         Assert.Equal("20", Placeholder(P, "Input_Angle_01"));
     }
@@ -170,6 +170,22 @@ public class PieceEditorTests : Scene
         Place(P + "/Target_Fixation", 100, 300, 90);
         Assert.Equal("1", Host.Find(P + "/SpineName").GetComponent<InputField>().text);
         Assert.False(Shown(P + "/Editor_Prefab"));
+    }
+
+    [Fact]
+    public void PiecesWithNothingPickedKeepTheirHandlesThroughSaveAndReopen()
+    {
+        Open("click Add_Spine", "drag Edit_Spine(Clone)/Drag_Spine 0 0 120 -40", "click Add_TipsText", "drag Edit_TipsText(Clone)/dragmask 0 0 30 -60",
+            "click Add_Prefab", "drag Edit_Prefab(Clone)/Editor_Fixation/Move 0 0 50 60");
+        Place("Edit_Spine(Clone)/Drag_Spine", 120, -40, 0);
+
+        Assert.Equal("{\"root\":[{\"name\":\"Edit_Spine\",\"path\":\"\",\"target_pos\":\"0|200\",\"target_rot\":\"0\",\"linepos\":\"120|-40\"},"
+            + "{\"name\":\"Edit_TipsText\",\"pos\":\"30|-60\",\"prefab_name\":\"\"},{\"name\":\"Edit_Prefab\",\"prefab_name\":\"\",\"pos\":\"50|60\",\"rot\":\"0\"}]}", SaveAndReopen());
+        Place("Edit_Spine(Clone)/Drag_Spine", 120, -40, 0);
+        Place("Edit_Spine(Clone)/Target_Fixation", 0, 200, 0);
+        Place("Edit_TipsText(Clone)/dragmask", 30, -60, 0);
+        Place("Edit_Prefab(Clone)/Icon_image", 50, 60, 0);
+        Assert.DoesNotContain("NullReferenceException", Output.ToString());
     }
 
     [Fact]
