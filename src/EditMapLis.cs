@@ -161,7 +161,6 @@ public class EditMapLis : MonoBehaviour
     #region 内容适配
     void ContentToMaxMap(int count)
     {
-        float Max = mContent.rect.height - mScrollRect.GetComponent<RectTransform>().rect.height;
         // The item's anchored y is negated, so the tween moves the content until that item reaches
         // the top; once the one-second OutQuint tween completes, the view refreshes its visible
         // items for the new position.

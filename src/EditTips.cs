@@ -163,7 +163,7 @@ public class EditTips : MonoBehaviour
             }
         }
 
-        LinePointData data = CreatePoint(index, pos);
+        CreatePoint(index, pos);
 
         for (int i = 0; i < Lis_LinePointData.Count; i++)
         {
@@ -500,8 +500,6 @@ public class EditTips : MonoBehaviour
 
     public void LoadJson(JsonData Json_LineData)
     {
-        string[] LineData = TryGetData(Json_LineData, "linepos").Split('|');
-
         // An absent "loop" key defaults to looping.
         bool loop = int.Parse(TryGetData(Json_LineData, "loop", "1")) == 1;
 

@@ -184,15 +184,14 @@ public class EditTipsArc : MonoBehaviour
     /// </summary>
     public string ToJson()
     {
-    // Returns the fields without enclosing braces. A z angle set to -30 reads back from
-    // localEulerAngles as 330, so 330 is what gets saved. The texture is written from the sprite's
-    // name.
-    string Json_Item = "\"name\":\"Edit_TipsArc\","; 
-    Json_Item += "\"texture\":\"" + ObjIcon.sprite.name + "\","; 
-        string Json_Bond = Json_Item;
-    Json_Bond = Json_Bond + "\"linepos\":\"" + ObjIcon.rectTransform.anchoredPosition.x + "|" + ObjIcon.rectTransform.anchoredPosition.y + "\",";
-    Json_Bond = Json_Bond + "\"size\":\"" + ObjIcon.rectTransform.sizeDelta.x + "|" + ObjIcon.rectTransform.sizeDelta.y + "\",";
-    Json_Bond = Json_Bond + "\"rotate\":\"" + ObjIcon.rectTransform.localEulerAngles.z + "\"";
-    return Json_Bond;
-}
+        // Returns the fields without enclosing braces. A z angle set to -30 reads back from
+        // localEulerAngles as 330, so 330 is what gets saved. The texture is written from the
+        // sprite's name.
+        string Json_Bond = "\"name\":\"Edit_TipsArc\",";
+        Json_Bond += "\"texture\":\"" + ObjIcon.sprite.name + "\",";
+        Json_Bond = Json_Bond + "\"linepos\":\"" + ObjIcon.rectTransform.anchoredPosition.x + "|" + ObjIcon.rectTransform.anchoredPosition.y + "\",";
+        Json_Bond = Json_Bond + "\"size\":\"" + ObjIcon.rectTransform.sizeDelta.x + "|" + ObjIcon.rectTransform.sizeDelta.y + "\",";
+        Json_Bond = Json_Bond + "\"rotate\":\"" + ObjIcon.rectTransform.localEulerAngles.z + "\"";
+        return Json_Bond;
+    }
 }

@@ -171,11 +171,10 @@ public class EditTipsPen : MonoBehaviour
     /// </summary>
     public string ToJson()
     {
-    // Returns the fields without enclosing braces, as "name":"Edit_TipsPen","prefab_name":"…".
-    string Json_Item = "\"name\":\"Edit_TipsPen\",";
-        string Json_Bond = Json_Item;
-    Json_Bond = Json_Bond + "\"prefab_name\":\"" + ScenePrefabName + "\"";
-    return Json_Bond;
-}
+        // Returns the fields without enclosing braces, as "name":"Edit_TipsPen","prefab_name":"…".
+        string Json_Bond = "\"name\":\"Edit_TipsPen\",";
+        Json_Bond = Json_Bond + "\"prefab_name\":\"" + ScenePrefabName + "\"";
+        return Json_Bond;
+    }
 
 }

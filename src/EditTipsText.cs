@@ -186,8 +186,6 @@ public class EditTipsText : MonoBehaviour
             ScenePrefabName = texture_name;
             ScenePrefab = Common.InstantiateDump("UI/Prefab/TipsText/" + texture_name, gameObject);
 
-            string[] type = texture_name.Split('_');
-
             // The template whose PrefabName matches supplies the name of the Text child. If
             // nothing matches, temp stays null, the next line throws, and the catch logs it as a
             // missing prefab.
@@ -266,11 +264,9 @@ public class EditTipsText : MonoBehaviour
     /// </summary>
     public string ToJson()
     {
-    // The position is read from dragmask, which the text follows, as "x|y", so (-85, 210) gives
-    // "-85|210". The fields are returned without enclosing braces.
-    string Json_Item = "\"name\":\"Edit_TipsText\",";
-
-        string Json_Bond = Json_Item;
+        // The position is read from dragmask, which the text follows, as "x|y", so (-85, 210) gives
+        // "-85|210". The fields are returned without enclosing braces.
+        string Json_Bond = "\"name\":\"Edit_TipsText\",";
 
         Json_Bond = Json_Bond + "\"pos\":\"" + dragmask.anchoredPosition.x + "|" + dragmask.anchoredPosition.y + "\",";
 

@@ -24,10 +24,7 @@ public class LineTool : MonoBehaviour {
         Vector2 point = Vector2.zero;
         Vector2 target = Vector2.zero;
 
-        Transform tp = null;
         CapsuleCollider2D cc = null;
-
-        tp = parent;
 
         // Builds one capsule per pair of consecutive points, in stroke order, plus a closing
         // capsule when isLoop is set. Fewer than two points give an empty list. Points become
@@ -91,8 +88,6 @@ public class LineTool : MonoBehaviour {
             return null;
         }
         float half_line_width = line_width * 0.5f;
-        float DrawpolyWidth = line_width * 0.6f;
-        float halfDrawStartWidth = line_width * 0.3f;
 
         // The outline takes two passes: forward along the left side of the stroke (relative to
         // drawing direction), then back along the right side, so the vertices form one ring around
@@ -310,9 +305,6 @@ public class LineTool : MonoBehaviour {
         Debug.DrawLine(b, b + ba.normalized * 5, Color.green);
         Debug.DrawLine(b, b + bc.normalized * 5, Color.red);
 
-        //3.判断ba和bc是否平行，方向相反，叉积等于0，则180度 
-        Vector3 cross = Vector3.Cross(ba, bc);
-
         //4.判断ba和bc的左右关系，顶点b到第一点a的垂直正方向tbd垂直dir  
         Vector3 v = GetVerticalDir(b, a);
         float isRight = Vector3.Dot(v, bc);
@@ -374,9 +366,6 @@ public class LineTool : MonoBehaviour {
 
         Debug.DrawLine(b, b + ba.normalized * 5, Color.green);
         Debug.DrawLine(b, b + bc.normalized * 5, Color.red);
-
-        //3.判断ba和bc是否平行，方向相反，叉积等于0，则180度 
-        Vector3 cross = Vector3.Cross(ba, bc);
 
         //4.判断ba和bc的左右关系，顶点b到第一点a的垂直正方向tbd垂直dir  
 
