@@ -39,24 +39,24 @@ public class ObjectAirFan : EffectWidget {
     /// <summary>
     /// 吹风机区域触发
     /// </summary>
-    void EDTriggerStay2D(Collider2D ball, ColliderMessage p2) {
+    void EDTriggerStay2D(Collider2D other, ColliderMessage p2) {
         // Runs on every stay report, so force builds up for as long as a body stays in the area.
         // The push follows ObjIcon's rotated right axis, and gravity solids get 20 times the
         // ball's force.
-        ColliderMessage colliderMessage = ball.gameObject.GetComponent<ColliderMessage>();
+        ColliderMessage colliderMessage = other.gameObject.GetComponent<ColliderMessage>();
         if (colliderMessage != null) {
             if (colliderMessage.mColliderType == ColliderMessage.ColliderType.PlayerBall) {
-                ball.GetComponent<Rigidbody2D>().AddForce(ObjIcon.transform.right);
+                other.GetComponent<Rigidbody2D>().AddForce(ObjIcon.transform.right);
             } else if (colliderMessage.mColliderType == ColliderMessage.ColliderType.GravitySolid) {
-                ball.GetComponent<Rigidbody2D>().AddForce(ObjIcon.transform.right * 20);
+                other.GetComponent<Rigidbody2D>().AddForce(ObjIcon.transform.right * 20);
             }
         } else {
             // Drawn pieces carry no ColliderMessage; their parent holds it and the Rigidbody2D, so
             // the whole stroke is pushed once per piece reported.
-            if (ball.name == "cc2d" || ball.name == "DrawStart") {
-                colliderMessage = ball.transform.parent.gameObject.GetComponent<ColliderMessage>();
+            if (other.name == "cc2d" || other.name == "DrawStart") {
+                colliderMessage = other.transform.parent.gameObject.GetComponent<ColliderMessage>();
                 if (colliderMessage.mColliderType == ColliderMessage.ColliderType.Line) {
-                    ball.transform.parent.gameObject.GetComponent<Rigidbody2D>().AddForce(ObjIcon.transform.right);
+                    other.transform.parent.gameObject.GetComponent<Rigidbody2D>().AddForce(ObjIcon.transform.right);
                 }
             }
         }

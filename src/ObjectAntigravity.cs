@@ -39,40 +39,40 @@ public class ObjectAntigravity : EffectWidget {
     /// Entering flips gravity for balls, gravity solids and drawn strokes. Exit always writes 1,
     /// not the scale the body had before it entered.
     /// </summary>
-    private void OnObjTriggerEnter(Collider2D ball, ColliderMessage p2) {
-        ColliderMessage colliderMessage = ball.gameObject.GetComponent<ColliderMessage>();
+    private void OnObjTriggerEnter(Collider2D other, ColliderMessage p2) {
+        ColliderMessage colliderMessage = other.gameObject.GetComponent<ColliderMessage>();
         if (colliderMessage != null) {
             if (colliderMessage.mColliderType == ColliderMessage.ColliderType.PlayerBall) {
-                ball.GetComponent<Rigidbody2D>().gravityScale = -1;
+                other.GetComponent<Rigidbody2D>().gravityScale = -1;
             } else if (colliderMessage.mColliderType == ColliderMessage.ColliderType.GravitySolid) {
-                ball.GetComponent<Rigidbody2D>().gravityScale = -1;
+                other.GetComponent<Rigidbody2D>().gravityScale = -1;
             }
         } else {
             // Drawn pieces have no ColliderMessage; the parent holds it and the body. So one piece
             // entering flips the whole stroke, and one piece leaving restores it even while others
             // remain inside.
-            if (ball.name == "cc2d" || ball.name == "DrawStart") {
-                colliderMessage = ball.transform.parent.gameObject.GetComponent<ColliderMessage>();
+            if (other.name == "cc2d" || other.name == "DrawStart") {
+                colliderMessage = other.transform.parent.gameObject.GetComponent<ColliderMessage>();
                 if (colliderMessage.mColliderType == ColliderMessage.ColliderType.Line) {
-                    ball.transform.parent.gameObject.GetComponent<Rigidbody2D>().gravityScale = -1;
+                    other.transform.parent.gameObject.GetComponent<Rigidbody2D>().gravityScale = -1;
                 }
             }
         }
     }
 
-    private void OnObjTriggerExit(Collider2D ball, ColliderMessage p2) {
-        ColliderMessage colliderMessage = ball.gameObject.GetComponent<ColliderMessage>();
+    private void OnObjTriggerExit(Collider2D other, ColliderMessage p2) {
+        ColliderMessage colliderMessage = other.gameObject.GetComponent<ColliderMessage>();
         if (colliderMessage != null) {
             if (colliderMessage.mColliderType == ColliderMessage.ColliderType.PlayerBall) {
-                ball.GetComponent<Rigidbody2D>().gravityScale = 1;
+                other.GetComponent<Rigidbody2D>().gravityScale = 1;
             } else if (colliderMessage.mColliderType == ColliderMessage.ColliderType.GravitySolid) {
-                ball.GetComponent<Rigidbody2D>().gravityScale = 1;
+                other.GetComponent<Rigidbody2D>().gravityScale = 1;
             }
         } else {
-            if (ball.name == "cc2d" || ball.name == "DrawStart") {
-                colliderMessage = ball.transform.parent.gameObject.GetComponent<ColliderMessage>();
+            if (other.name == "cc2d" || other.name == "DrawStart") {
+                colliderMessage = other.transform.parent.gameObject.GetComponent<ColliderMessage>();
                 if (colliderMessage.mColliderType == ColliderMessage.ColliderType.Line) {
-                    ball.transform.parent.gameObject.GetComponent<Rigidbody2D>().gravityScale = 1;
+                    other.transform.parent.gameObject.GetComponent<Rigidbody2D>().gravityScale = 1;
                 }
             }
         }

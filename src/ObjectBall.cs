@@ -58,12 +58,12 @@ public class ObjectBall : EffectWidget {
         Icon_ball.rectTransform.anchoredPosition = new Vector2(float.Parse(startpos[0]), float.Parse(startpos[1]));
     }
 
-    private void TriggerEnter2D(Collider2D ball, ColliderMessage self) {
+    private void TriggerEnter2D(Collider2D other, ColliderMessage self) {
         if (mIsDie) {
             return;
         }
 
-        ColliderMessage colliderMessage = ball.gameObject.GetComponent<ColliderMessage>();
+        ColliderMessage colliderMessage = other.gameObject.GetComponent<ColliderMessage>();
         if (colliderMessage != null) {
             if (colliderMessage.mColliderType == ColliderMessage.ColliderType.DieBorder) {
 
@@ -92,11 +92,11 @@ public class ObjectBall : EffectWidget {
         }
     }
 
-    private void CollisionEnter2D(Collision2D ball, ColliderMessage self) {
+    private void CollisionEnter2D(Collision2D other, ColliderMessage self) {
         if (mIsDie) {
             return;
         }
-        ColliderMessage colliderMessage = ball.gameObject.GetComponent<ColliderMessage>();
+        ColliderMessage colliderMessage = other.gameObject.GetComponent<ColliderMessage>();
         if (colliderMessage != null && colliderMessage.mColliderType == ColliderMessage.ColliderType.DiePitfall) {
             GameDefeated();
 
