@@ -118,7 +118,7 @@ public class EditSpine : MonoBehaviour
         }
         RectTransform item = Instantiate(TrackModel, mListView.transform);
         item.gameObject.SetActive(true);
-        var sItem = EditListItem.Create(spine, item, SelectMap, EditListItem.ItemType.Spine);
+        var sItem = EditListItem.Create(spine, item, SelectSpine, EditListItem.ItemType.Spine);
         sItem.name = modelIndex + string.Empty;
         // Dictionary.Add throws on a repeated key, so each modelIndex may be instantiated only
         // once.
@@ -176,7 +176,7 @@ public class EditSpine : MonoBehaviour
             EveneBtnSelect();
         }
     }
-    private void SelectMap(SpineTemplate temp)
+    private void SelectSpine(SpineTemplate temp)
     {
         OnChangeSpineName(temp.key);
     }

@@ -87,7 +87,7 @@ public class EditTipsPen : MonoBehaviour
         rect_item.gameObject.SetActive(true);
 
 
-        EditListItem item = EditListItem.Create(temp, rect_item, SelectMap, EditListItem.ItemType.Pen);
+        EditListItem item = EditListItem.Create(temp, rect_item, SelectPen, EditListItem.ItemType.Pen);
 
         item.name = modelIndex + "";
         // Add throws on a repeated modelIndex, so each view slot must be built only once.
@@ -110,7 +110,7 @@ public class EditTipsPen : MonoBehaviour
         }
     }
 
-    void SelectMap(PenTemplate temp)
+    void SelectPen(PenTemplate temp)
     {
         ChangeTexture(temp.PrefabName);
     }

@@ -10,7 +10,7 @@ using LitJson;
 public class EditTipsText : MonoBehaviour
 {
     private ListScrollRect mListView;
-    private Dictionary<int, EditListItem> mDic_SpineItem = new Dictionary<int, EditListItem>();
+    private Dictionary<int, EditListItem> mDic_TextItem = new Dictionary<int, EditListItem>();
     private List<EditStringTemplate> lis_EditStringTemplate = new List<EditStringTemplate>();
     /// <summary>
     /// 选中时 回调
@@ -147,10 +147,10 @@ public class EditTipsText : MonoBehaviour
         rect_item.gameObject.SetActive(true);
 
 
-        EditListItem item = EditListItem.Create(temp, rect_item, SelectMap, EditListItem.ItemType.Text);
+        EditListItem item = EditListItem.Create(temp, rect_item, SelectText, EditListItem.ItemType.Text);
 
         item.name = modelIndex + "";
-        mDic_SpineItem.Add(modelIndex, item);
+        mDic_TextItem.Add(modelIndex, item);
         return item.transform;
     }
 
@@ -162,14 +162,14 @@ public class EditTipsText : MonoBehaviour
     void UpdateItemInfo(int modelIndex, int dataIndex)
     {
         //避免赋值为空报空
-        if (mDic_SpineItem.ContainsKey(modelIndex)
+        if (mDic_TextItem.ContainsKey(modelIndex)
                 && lis_EditStringTemplate.Count > dataIndex)
         {
-            mDic_SpineItem[modelIndex].SetEditStringTemplate = (lis_EditStringTemplate[dataIndex]);
+            mDic_TextItem[modelIndex].SetEditStringTemplate = (lis_EditStringTemplate[dataIndex]);
         }
     }
 
-    void SelectMap(EditStringTemplate temp)
+    void SelectText(EditStringTemplate temp)
     {
         ChangeTexture(temp.PrefabName);
     }
