@@ -100,11 +100,11 @@ public class EditMountPoint : MonoBehaviour
     {
         // Returns the object's fields without surrounding braces, for example
         // "name":"Edit_MountPoint","pos":"120|-40", so the caller must wrap it.
-        string pos = "\"name\":\"Edit_MountPoint\",";
+        string json = "\"name\":\"Edit_MountPoint\",";
 
-        pos = pos + "\"pos\":\"" + ObjIcon.anchoredPosition.x + "|" + ObjIcon.anchoredPosition.y + "\"";
+        json = json + "\"pos\":\"" + ObjIcon.anchoredPosition.x + "|" + ObjIcon.anchoredPosition.y + "\"";
 
-        return pos;
+        return json;
     }
 
 

@@ -126,17 +126,17 @@ public class EditNoDraw : MonoBehaviour
 
     public string ToJson()
     {
-        string pos = "\"name\":\"Edit_NoDraw\",";
+        string json = "\"name\":\"Edit_NoDraw\",";
 
-        pos = pos + "\"size\":\"" + ObjIcon.sizeDelta.x + "|" + ObjIcon.sizeDelta.y + "\",";
+        json = json + "\"size\":\"" + ObjIcon.sizeDelta.x + "|" + ObjIcon.sizeDelta.y + "\",";
 
-        pos = pos + "\"pos\":\"" + ObjIcon.anchoredPosition.x + "|" + ObjIcon.anchoredPosition.y + "\",";
+        json = json + "\"pos\":\"" + ObjIcon.anchoredPosition.x + "|" + ObjIcon.anchoredPosition.y + "\",";
 
         // The z angle comes from localEulerAngles and is written as Unity reports it, within 0 to
         // 360, so a zone loaded with -30 is saved as 330.
-        pos = pos + "\"rotate\":\"" + ObjIcon.localEulerAngles.z + "\"";
+        json = json + "\"rotate\":\"" + ObjIcon.localEulerAngles.z + "\"";
 
-        return pos;
+        return json;
     }
 
 
