@@ -90,10 +90,10 @@ public class EditMapLis : MonoBehaviour
 
     void OnClickAddOneLevel()
     {
-        // Adds ten levels and saves the running count after each one. For example, with 50
-        // templates the list grows to 60, and the view then scrolls to index 50, the first new
-        // level.
-        for (int i = 0; i < 10; i++)
+        // Adds a group of ten levels and saves the running count after each one. For example,
+        // with 50 templates the list grows to 60, and the view then scrolls to index 50, the first
+        // new level.
+        for (int i = 0; i < mGroupItemCount; i++)
         {
             AddMapConfig += 1;
             PlayerPrefs.SetInt("Edit_MapConfigAddCount", AddMapConfig);
@@ -104,7 +104,7 @@ public class EditMapLis : MonoBehaviour
         mListView.ListViewTranCount(lis_MapTemplate.Count);
         mListView.UpdateShow();
 
-        ContentToMaxMap(lis_MapTemplate.Count - 10);
+        ContentToMaxMap(lis_MapTemplate.Count - mGroupItemCount);
     }
 
     void NewMapConfig()
@@ -220,7 +220,7 @@ public class EditMapLis : MonoBehaviour
         RectTransform element = Instantiate(mGroupTitle);
         // The header shows the MapIndex of the group's first level plus nine; for example, group 2
         // reads template 20, and if its MapIndex is 21 the title is "21-30".
-        Common.SetString(element.gameObject, "lb_title", "@1009", this.lis_MapTemplate[dataIndex * mGroupItemCount].MapIndex.ToString() + "-" + (this.lis_MapTemplate[dataIndex * mGroupItemCount].MapIndex + 9).ToString());
+        Common.SetString(element.gameObject, "lb_title", "@1009", this.lis_MapTemplate[dataIndex * mGroupItemCount].MapIndex.ToString() + "-" + (this.lis_MapTemplate[dataIndex * mGroupItemCount].MapIndex + mGroupItemCount - 1).ToString());
         return element.transform;
     }
 
